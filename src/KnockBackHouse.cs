@@ -17,6 +17,7 @@ public class KnockBackHouse : Obstacle
 
     public override void Break()
     {
-
+        Instantiate(explosion, transform.position, Quaternion.identity);
+        Destroy(gameObject);
     }
 }
