@@ -74,7 +74,7 @@ public class GameManager : MonoBehaviour {
         inPlay = true;
         // This is set once the Invoke fires, a second after the latest registration. If two
         // players board within that second, the count is already 2.
-        if (playersAlive == 1) single = true;
+        single = playersAlive == 1;
     }
 
     public void Prepare()

@@ -40,11 +40,13 @@ public class Wave : MonoBehaviour {
         if (side == 0) {
             tops[0].SetActive(false);
             tops[1].SetActive(true);
+            tops[2].SetActive(false);
             rgd.velocity = Vector3.right*10;
         }
         else if (side == 1)
         {
             tops[0].SetActive(false);
+            tops[1].SetActive(false);
             tops[2].SetActive(true);
             rgd.velocity = Vector3.left*10;
         }
