@@ -18,7 +18,7 @@ public abstract class Surfer : MonoBehaviour {
     private bool canJump = true;
     private float jumpSize = 1;
     private int drag = 1;
-    private int breakPower = 4;
+    private int brakePower = 4;
 
 
 
@@ -73,7 +73,7 @@ public abstract class Surfer : MonoBehaviour {
             if (handler.GetButton(2))
                 Jump();
             // Holding down raises drag from 1 to 4 as a brake.
-            rgd.drag = handler.GetButton(3) ? breakPower : drag;
+            rgd.drag = handler.GetButton(3) ? brakePower : drag;
         }
     }
 
