@@ -34,23 +34,23 @@ public class InputCustomizer : MonoBehaviour {
     /// Index 0 to 3 picks a key set in left, right, up, down order. Any other value keeps an array
     /// of nulls.
     /// </summary>
-    public void SetKeys(int a)
+    public void SetKeys(int keySet)
     {
         string[] keys = new string[4];
-        if (a == 0)
+        if (keySet == 0)
         {
             keys = new string[] { "a", "d", "w", "s" };
         }
 
-        if (a == 1)
+        if (keySet == 1)
         {
             keys = new string[] { "left", "right", "up", "down" };
         }
-        if (a == 2)
+        if (keySet == 2)
         {
             keys = new string[] { "j", "l", "i", "k" };
         }
-        if (a == 3)
+        if (keySet == 3)
         {
             keys = new string[] { "[4]", "[6]", "[8]", "[5]" };
         }

@@ -5,6 +5,6 @@ using UnityEngine;
 /// </summary>
 public abstract class InputHandler : MonoBehaviour {
 
-    public abstract bool GetButton(int a);
+    public abstract bool GetButton(int key);
 
 }
